@@ -1,0 +1,9 @@
+/*
+ * The answer to a request for the user's details.
+ */
+namespace QuaveRel.Mobile.Domain.Messages.Responses
+{
+    public class UserInfoResponse
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The answer to a request for one watch.
+ */
+namespace QuaveRel.Mobile.Domain.Messages.Responses
+{
+    public class WatchResponse
+    {
+    }
+}
