@@ -42,10 +42,12 @@ namespace QuaveRel.Mobile.Tests
         {
             var watchList = new WatchList();
             watchList.Watches.Add(new WatchOverview { Number = "+31612345678", IsActive = true });
+            watchList.Watches.Add(new WatchOverview { Number = "0044712345678", IsActive = true });
             watchList.Watches.Add(new WatchOverview { Number = "+31687654321", IsActive = false });
             Resolver.Register<IContactOverviewProvider>(watchList);
 
             Assert.True(await ContactHelper.IsContactDuplicate("0031 6 1234 5678"));
+            Assert.True(await ContactHelper.IsContactDuplicate("+44712345678"));
             Assert.False(await ContactHelper.IsContactDuplicate("+31687654321"));
             Assert.True(await ContactHelper.IsContactDuplicate("1"));
         }
