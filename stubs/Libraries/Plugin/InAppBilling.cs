@@ -10,7 +10,6 @@ namespace Plugin.InAppBilling.Abstractions
 {
     public enum ItemType
     {
-        InAppPurchase,
         Subscription
     }
 
