@@ -59,9 +59,13 @@ namespace QuaveRel.Mobile.Tests
                 exception = e;
             }
 
-            _logger.Error(exception, "failed");
+            var properties = new Dictionary<string, string> { { "screen", "home" } };
+            _logger.Error(exception, "failed", properties);
+            _logger.Error(exception, "failed", properties);
 
-            var logged = Assert.Single(_warnings.Events);
+            Assert.Equal(new[] { "screen" }, properties.Keys);
+            var logged = _warnings.Events[1];
+            Assert.Equal("home", logged.Properties["screen"]);
             Assert.StartsWith("failed | Exception: outer | Stacktrace: ", logged.EventName);
             Assert.Equal(exception.StackTrace, logged.Properties["stacktrace"]);
             Assert.Equal(("middle", "ArgumentException"), (logged.Properties["innerexception.1.message"], logged.Properties["innerexception.1.type"]));

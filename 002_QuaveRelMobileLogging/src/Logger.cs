@@ -28,22 +28,18 @@ namespace QuaveRel.Mobile.Logging {
         }
 
         public void Error(Exception ex, string eventName, Dictionary<string, string> properties = null, Dictionary<string, double> measurements = null) {
-            if (properties == null) {
-                properties = new Dictionary<string, string>();
-            }
-
-            // Adds to the caller's dictionary when one is passed, so these keys remain after the
-            // call. Add throws if it already holds "stacktrace" or a matching innerexception key.
-            // A null ex throws here.
-            properties.Add("stacktrace", ex.StackTrace);
+            // Works on a copy, so the caller's dictionary is left as it was and may be passed again;
+            // these keys replace any it already holds. A null ex throws here.
+            properties = properties == null ? new Dictionary<string, string>() : new Dictionary<string, string>(properties);
+            properties["stacktrace"] = ex.StackTrace;
 
             Exception innereException = ex.InnerException;
             // Inner exceptions are numbered from 1 outward: ex.InnerException gives
             // innerexception.1.*, its own inner one innerexception.2.*.
             int count = 1;
             while (innereException != null) {
-                properties.Add(string.Format("innerexception.{0}.message", count), innereException.Message);
-                properties.Add(string.Format("innerexception.{0}.type", count), innereException.GetType().Name);
+                properties[string.Format("innerexception.{0}.message", count)] = innereException.Message;
+                properties[string.Format("innerexception.{0}.type", count)] = innereException.GetType().Name;
                 innereException = innereException.InnerException;
                 count++;
             }
