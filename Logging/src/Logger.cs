@@ -33,14 +33,14 @@ namespace QuaveRel.Mobile.Logging {
             properties = properties == null ? new Dictionary<string, string>() : new Dictionary<string, string>(properties);
             properties["stacktrace"] = ex.StackTrace;
 
-            Exception innereException = ex.InnerException;
+            Exception innerException = ex.InnerException;
             // Inner exceptions are numbered from 1 outward: ex.InnerException gives
             // innerexception.1.*, its own inner one innerexception.2.*.
             int count = 1;
-            while (innereException != null) {
-                properties[string.Format("innerexception.{0}.message", count)] = innereException.Message;
-                properties[string.Format("innerexception.{0}.type", count)] = innereException.GetType().Name;
-                innereException = innereException.InnerException;
+            while (innerException != null) {
+                properties[string.Format("innerexception.{0}.message", count)] = innerException.Message;
+                properties[string.Format("innerexception.{0}.type", count)] = innerException.GetType().Name;
+                innerException = innerException.InnerException;
                 count++;
             }
 
