@@ -19,8 +19,7 @@ namespace QuaveRel.Mobile.Persistence
         {
             // Each call wraps the same shared locked connection, so every repository and
             // transaction works on one database handle.
-            var connection = new SQLiteAsyncConnection(() => _connection);
-            return connection;
+            return new SQLiteAsyncConnection(() => _connection);
         }
 
         public async Task DeleteLocalData(CancellationToken token = default(CancellationToken))

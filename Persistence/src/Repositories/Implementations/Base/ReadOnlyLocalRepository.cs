@@ -41,17 +41,13 @@ namespace QuaveRel.Mobile.Persistence.Repositories.Implementations.Base
 
         public async Task<IList<T>> FindEntitiesByAsync(Expression<Func<T, bool>> clause)
         {
-            var entities = await Entities.Where(clause).ToListAsync().ConfigureAwait(false);
-
-            return entities;
+            return await Entities.Where(clause).ToListAsync().ConfigureAwait(false);
         }
 
 
         public async Task<IList<T>> AllAsync()
         {
-            var entities = await Entities.ToListAsync().ConfigureAwait(false);
-
-            return entities;
+            return await Entities.ToListAsync().ConfigureAwait(false);
         }
 
         public async Task<IList<T>> AllOrderByAsync<TValue>(Expression<Func<T, TValue>> orderExpr,
@@ -59,21 +55,15 @@ namespace QuaveRel.Mobile.Persistence.Repositories.Implementations.Base
         {
             // The order is applied in the SQL query, so the ordering expression must translate to
             // SQL.
-            var entities =
-                    await
-                        (descending ? Entities.OrderByDescending(orderExpr) : Entities.OrderBy(orderExpr))
-                            .ToListAsync().ConfigureAwait(false);
-
-            return entities;
+            return await (descending ? Entities.OrderByDescending(orderExpr) : Entities.OrderBy(orderExpr))
+                .ToListAsync().ConfigureAwait(false);
         }
 
         public async Task<IList<T>> GetDirtyEntitiesAsync()
         {
             // Dirty rows are those saved or updated with isDirty true and not yet cleared by
             // SetDirtyFalse.
-            var results = await Entities.Where(p => p.IsDirty).ToListAsync().ConfigureAwait(false);
-
-            return results;
+            return await Entities.Where(p => p.IsDirty).ToListAsync().ConfigureAwait(false);
         }
 
         public Task<T> FindFirstEntityByAsync(Expression<Func<T, bool>> whereClause)
